@@ -1,0 +1,8 @@
+namespace VELRILIO.ObleBex.App.Views;
+
+public partial class HomePage : ContentPage
+{
+	public HomePage()
+	{
+	}
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace VELRILIO.ObleBex.App
+{
+    public static class Extensions
+    {
+        public static string ToShortDateStringMY(this DateTime value)
+        {
+            return value.ToString("dd/MM/yyyy");
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using Microsoft.Maui.Controls;
+
+namespace VELRILIO.ObleBex.App.Models
+{
+    public class CustomEntry : Entry
+    {
+        public CustomEntry()
+        {
+        }
+    }
+}

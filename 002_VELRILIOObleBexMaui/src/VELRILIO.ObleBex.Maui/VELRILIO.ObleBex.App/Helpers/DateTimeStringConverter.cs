@@ -1,0 +1,24 @@
+using System;
+using Microsoft.Maui.Controls;
+using System.Globalization;
+
+namespace VELRILIO.ObleBex.App.Helpers
+{
+    public class DateTimeStringConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if (value is DateTime)
+            {
+                return ((DateTime)value).ToString("dd/MM/yyyy");
+            }
+
+            return string.Empty;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace VELRILIO.ObleBex.App.Interfaces
+{
+    public interface IQRCodeScanner
+    {
+        string ScanQRImage(byte[] image);
+    }
+}

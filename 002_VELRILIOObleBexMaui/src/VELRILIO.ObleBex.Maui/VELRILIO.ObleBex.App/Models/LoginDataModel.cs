@@ -1,0 +1,11 @@
+using Newtonsoft.Json;
+
+namespace VELRILIO.ObleBex.App.Models
+{
+    public class LoginDataModel
+    {
+        public string grant_type { get; set; }
+        public string username { get; set; }
+        public string password { get; set; }
+    }
+}

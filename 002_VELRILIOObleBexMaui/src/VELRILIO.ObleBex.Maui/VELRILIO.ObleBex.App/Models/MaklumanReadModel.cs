@@ -1,0 +1,9 @@
+namespace VELRILIO.ObleBex.App.Models
+{
+    public class MaklumanReadModel
+    {
+        public string RemoteId { get; set; }
+
+        public bool Read { get; set; }
+    }
+}

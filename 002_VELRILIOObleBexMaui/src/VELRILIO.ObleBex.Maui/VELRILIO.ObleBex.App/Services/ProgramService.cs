@@ -1,0 +1,55 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+
+using VELRILIO.ObleBex.App.Models;
+using VELRILIO.ObleBex.Models;
+using VELRILIO.ObleBex.App.ViewModels;
+
+namespace VELRILIO.ObleBex.App.Services
+{
+    public class ProgramService
+    {
+        public List<ProgramModel> Programs { get; set; }
+
+        public async Task<ObservableCollection<ProgramGroup>> GetProgram(EventModel eventModel)
+        {
+            var service = new RestService();
+
+            var result = await service.Post<EventModel, List<ProgramModel>>(eventModel, "Program");
+
+            if (result != null)
+            {
+                Programs = result;
+
+                var programs = new ObservableCollection<ProgramGroup>();
+                foreach (var item in result)
+                {
+                    var group = new ProgramGroup();
+                    group.Tarikh = item.Tarikh.ToString("dd/MM/yyyy");
+                    group.Title = item.NamaProgram;
+
+                    foreach (var agenda in item.Agenda)
+                    {
+                        var item2 = new ProgramViewModel();
+                        item2.MasaMula = agenda.MasaMula;
+                        item2.MasaAkhir = agenda.MasaAkhir;
+                        item2.Lokasi = agenda.Lokasi;
+                        item2.NamaProgram = agenda.NamaProgram;
+                        item2.ID = agenda.Id;
+                        item2.ProgramId = item.Id;
+
+                        group.Add(item2);
+                    }
+
+                    programs.Add(group);
+                }
+
+                return programs;
+            }
+
+            return null;
+        }
+    }
+}
