@@ -134,6 +134,11 @@ public partial class ScannerPage : ContentPage
     }
 }
 
+public enum ScannerPageMode
+{
+    Kehadiran
+}
+
 public class ScannerPageEventArgs : EventArgs
 {
     public string Value { get; set; }

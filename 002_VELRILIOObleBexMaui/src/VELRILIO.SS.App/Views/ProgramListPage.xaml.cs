@@ -1,4 +1,4 @@
-using VELRILIO.ObleBex.App.Extension;
+using VELRILIO.ObleBex.App.Helpers;
 using VELRILIO.ObleBex.App.Models;
 using VELRILIO.ObleBex.App.Services;
 using VELRILIO.ObleBex.App.ViewModels;

@@ -41,7 +41,7 @@ namespace VELRILIO.ObleBex.App.Services
             return HttpUtility.UrlDecode(expression);
         }
 
-        public async Task<AttendanceModel> SaveAttendance(int eventId, string userId, string wakil)
+        public async Task<AttendanceModel> SaveAttendance(int eventId, string userId, string wakil = null)
         {
             var model = new AttendanceModel
             {
