@@ -40,6 +40,12 @@ public static class Settings
         set => Preferences.Default.Set(nameof(AuthToken), value);
     }
 
+    public static string UrlBase
+    {
+        get => Preferences.Default.Get(nameof(UrlBase), Constants.UrlBase);
+        set => Preferences.Default.Set(nameof(UrlBase), value);
+    }
+
     public static string IsBiometricEnabled
     {
         get => Preferences.Default.Get(nameof(IsBiometricEnabled), SettingsDefault);

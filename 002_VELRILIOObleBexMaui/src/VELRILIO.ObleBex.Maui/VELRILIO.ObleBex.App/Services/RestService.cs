@@ -15,7 +15,7 @@ namespace VELRILIO.ObleBex.App.Services
 {
     public class RestService : IDisposable
     {
-        private string _BaseUri = "https://events.example/EventApi/VNext/v3/api/";
+        private string _BaseUri = Settings.UrlBase + "api/";
 
         private HttpClient client;
 
@@ -123,7 +123,7 @@ namespace VELRILIO.ObleBex.App.Services
 
         public async Task<AuthToken> Login(LoginDataModel model)
         {
-            var baseApiV3 = "https://events.example/EventApi/VNext/v3/";
+            var baseApiV3 = Settings.UrlBase;
             var requestUri = $"{baseApiV3}Token";
 
             try
