@@ -23,10 +23,13 @@ namespace VELRILIO.ObleBex.App.Tests
             Assert.Equal("Ahmad Zaki bin Hassan", (await service.GetModel(false)).Name);
 
             Settings.ModelDate = DateTime.UtcNow.AddDays(-5);
-            Assert.Null(await service.GetModel(false));
+            Assert.Equal("Ahmad Zaki bin Hassan", (await service.GetModel(false))?.Name);
+            Assert.True(DateTime.UtcNow - Settings.ModelDate < TimeSpan.FromDays(1));
 
             token.Expires = DateTime.UtcNow.AddMinutes(-1);
             Settings.AuthToken = JsonConvert.SerializeObject(token);
+            Settings.ModelDate = DateTime.UtcNow.AddDays(-5);
+            Assert.Null(await service.GetModel(false));
             Assert.Null(await service.GetModel(true));
         }
 
@@ -62,6 +65,7 @@ namespace VELRILIO.ObleBex.App.Tests
 
             Assert.Equal("a+b/c=", service.GetEventIdFromUrl("https://events.example/Kehadiran?eid=a%2Bb%2Fc%3D&k=2"));
             Assert.Equal(0, await service.GetEventId("https://events.example/Kehadiran?eid=bukan-sifer&k=1"));
+            Assert.Equal(0, await service.GetEventId("https://events.example/Kehadiran?k=1"));
             var unknown = await service.SaveAttendance("QDL-TIADA", "U1001");
             Assert.True(unknown.Error);
             Assert.False(unknown.Result);

@@ -26,7 +26,9 @@ namespace VELRILIO.ObleBex.App.Views
 
         private void UrusetiaDetailPage_Disappearing(object sender, EventArgs e)
         {
-            Navigation.PopAsync();
+            // Pop only when the user has left this page's tab: on back, or with a page over it, its tab stays current.
+            if (Parent != Shell.Current?.CurrentItem?.CurrentItem)
+                Navigation.PopAsync();
         }
 
         private void NoTel_Focused(object sender, FocusEventArgs e)
@@ -41,7 +43,7 @@ namespace VELRILIO.ObleBex.App.Views
             if (SelectedPeserta != null)
             {
                 Name.Text = SelectedPeserta.Name;
-                JawatanProgram.Text = SelectedPeserta.JawatanProgram.Replace("\r\n", string.Empty);
+                JawatanProgram.Text = SelectedPeserta.JawatanProgram?.Replace("\r\n", string.Empty);
                 Email.Text = SelectedPeserta.Email;
 
                 if (!string.IsNullOrEmpty(SelectedPeserta.NoTel))

@@ -36,7 +36,7 @@ public partial class EventListPage : ContentPage
     {
         ListEvent.IsRefreshing = true;
         await ViewModel.LoadEvents(true);
-        ViewModel = new EventViewModel();
+        BindingContext = ViewModel = new EventViewModel();
         ListEvent.IsRefreshing = false;
     }
 
@@ -58,7 +58,7 @@ public partial class EventListPage : ContentPage
     {
         ShowProgress(true);
         await ViewModel.LoadEvents(true);
-        ViewModel = new EventViewModel();
+        BindingContext = ViewModel = new EventViewModel();
         ShowProgress(false);
     }
 }

@@ -19,7 +19,9 @@ public partial class AgendaDetailPage : ContentPage
 
     private async void AgendaDetailPage_Disappearing(object? sender, EventArgs e)
     {
-		await Navigation.PopAsync();
+		// Pop only when the user has left this page's tab: on back, or with a page over it, its tab stays current.
+		if (Parent != Shell.Current?.CurrentItem?.CurrentItem)
+			await Navigation.PopAsync();
     }
 
     private async void agendaAttach_ItemTapped(object? sender, ItemTappedEventArgs e)

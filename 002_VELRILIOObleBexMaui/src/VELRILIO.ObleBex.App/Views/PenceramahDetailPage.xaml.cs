@@ -23,8 +23,9 @@ public partial class PenceramahDetailPage : ContentPage
 
     private void PenceramahDetailPage_Disappearing(object sender, EventArgs e)
     {
-        // Handle navigation when the page is disappearing, including clicking the back button
-        Navigation.PopAsync();
+        // Pop only when the user has left this page's tab: on back, or with a page over it, its tab stays current.
+        if (Parent != Shell.Current?.CurrentItem?.CurrentItem)
+            Navigation.PopAsync();
     }
 
     private void NoTel_Focused(object sender, EventArgs e)

@@ -17,7 +17,9 @@ public partial class PesertaDetailPage : ContentPage
 
     private void PesertaDetailPage_Disappearing(object? sender, EventArgs e)
     {
-        _ = Navigation.PopAsync();
+        // Pop only when the user has left this page's tab: on back, or with a page over it, its tab stays current.
+        if (Parent != Shell.Current?.CurrentItem?.CurrentItem)
+            _ = Navigation.PopAsync();
     }
 
     public void LoadPeserta()

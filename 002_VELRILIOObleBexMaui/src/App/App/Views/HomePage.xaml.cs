@@ -4,5 +4,6 @@ public partial class HomePage : ContentPage
 {
 	public HomePage()
 	{
+		InitializeComponent();
 	}
 }

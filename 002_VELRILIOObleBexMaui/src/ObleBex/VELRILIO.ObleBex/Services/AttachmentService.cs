@@ -9,19 +9,19 @@ namespace VELRILIO.ObleBex.App.Services
     {
         public async Task<List<AttachmentModel>> GetList(EventModel model)
         {
-            var service = new RestService();
+            using var service = new RestService();
             return await service.Post<EventModel, List<AttachmentModel>>(model, "AttachmentS");
         }
 
         public async Task<byte[]> GetAttachment(int id)
         {
-            var service = new RestService();
+            using var service = new RestService();
             return await service.Get("AttachmentS", id.ToString());
         }
 
         public async Task<string> GetDownloadUrl(int attachmentId)
         {
-            var service = new RestService();
+            using var service = new RestService();
             return await service.GetUrl("AttachmentS/generate", attachmentId.ToString());
         }
     }

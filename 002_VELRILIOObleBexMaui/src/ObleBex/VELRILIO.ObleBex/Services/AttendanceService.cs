@@ -36,6 +36,8 @@ namespace VELRILIO.ObleBex.App.Services
         {
             var q1 = url.IndexOf("eid=");
             var q2 = url.IndexOf("&k=");
+            if (q1 < 0 || q2 < q1 + 4)
+                return string.Empty;
             var expression = url.Substring(q1 + 4, q2 - (q1 + 4));
 
             return HttpUtility.UrlDecode(expression);

@@ -9,7 +9,7 @@ namespace VELRILIO.ObleBex.App.Services
     {
         public async Task<LoginModel> Authenticate(LoginModel login)
         {
-            var service = new RestService();
+            using var service = new RestService();
 
             var result = await service
                 .Post<LoginModel, LoginModel>
@@ -28,7 +28,7 @@ namespace VELRILIO.ObleBex.App.Services
 
             model.grant_type = "password";
 
-            var service = new RestService();
+            using var service = new RestService();
             var result = await service.Login(model);
 
             if (result != null)
@@ -40,7 +40,13 @@ namespace VELRILIO.ObleBex.App.Services
                     login.Signature = model.password;
                 }
 
-                login = await GetModel(true);
+                var data = await GetModel(true);
+                if (data != null)
+                {
+                    data.UserName = login.UserName;
+                    data.Signature = login.Signature;
+                    login = data;
+                }
 
                 return login;
             }
@@ -60,7 +66,7 @@ namespace VELRILIO.ObleBex.App.Services
                     return Settings.Model;
                 }
             }
-            else if (!string.IsNullOrEmpty(authToken))
+            if (!string.IsNullOrEmpty(authToken))
             {
                 var token = Newtonsoft.Json.JsonConvert
                     .DeserializeObject<AuthToken>(authToken);

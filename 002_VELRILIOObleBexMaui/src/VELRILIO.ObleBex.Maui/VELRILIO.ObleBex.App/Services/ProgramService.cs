@@ -15,7 +15,7 @@ namespace VELRILIO.ObleBex.App.Services
 
         public async Task<ObservableCollection<ProgramGroup>> GetProgram(EventModel eventModel)
         {
-            var service = new RestService();
+            using var service = new RestService();
 
             var result = await service.Post<EventModel, List<ProgramModel>>(eventModel, "Program");
 

@@ -46,7 +46,7 @@ namespace VELRILIO.ObleBex.App.Views
                         item.ImageUrl = "https://events.example/EventApi/VNext/v3/api/Image/" + item.ImageId.ToString();
                     }
 
-                    item.JawatanProgram = item.JawatanProgram.Replace("\r\n", string.Empty);
+                    item.JawatanProgram = item.JawatanProgram?.Replace("\r\n", string.Empty);
                 }
 
                 allUrusetia.ItemsSource = urusetia;
