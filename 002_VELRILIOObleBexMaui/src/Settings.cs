@@ -20,7 +20,7 @@ public static class Settings
             {
                 return JsonConvert.DeserializeObject<List<MaklumanReadModel>>(value);
             }
-            catch { }
+            catch
             {
                 return null;
             }
@@ -68,7 +68,7 @@ public static class Settings
             {
                 return JsonConvert.DeserializeObject<LoginModel>(value);
             }
-            catch { }
+            catch
             {
                 return null;
             }

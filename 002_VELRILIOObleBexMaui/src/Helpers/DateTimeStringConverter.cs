@@ -8,9 +8,9 @@ namespace VELRILIO.ObleBex.App.Helpers
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            if (value is DateTime)
+            if (value is DateTime date)
             {
-                return ((DateTime)value).ToString("dd/MM/yyyy");
+                return date.ToString(Constants.DateFormat);
             }
 
             return string.Empty;

@@ -55,7 +55,7 @@ namespace VELRILIO.ObleBex.App.Services
                     return JsonConvert.DeserializeObject<TApiModel>(await response.Content.ReadAsStringAsync());
                 }
             }
-            catch (Exception ex)
+            catch
             {
             }
 
@@ -69,11 +69,9 @@ namespace VELRILIO.ObleBex.App.Services
             try
             {
                 AttachAuthToken();
-                var file = await client.GetByteArrayAsync(requestUri);
-
-                return file;
+                return await client.GetByteArrayAsync(requestUri);
             }
-            catch (Exception ex)
+            catch
             {
                 return null;
             }
@@ -89,8 +87,7 @@ namespace VELRILIO.ObleBex.App.Services
                 var response = await client.GetAsync(requestUri);
                 if (response.IsSuccessStatusCode)
                 {
-                    var convert = JsonConvert.DeserializeObject<TApiModel>(await response.Content.ReadAsStringAsync());
-                    return convert;
+                    return JsonConvert.DeserializeObject<TApiModel>(await response.Content.ReadAsStringAsync());
                 }
             }
             catch
@@ -110,8 +107,7 @@ namespace VELRILIO.ObleBex.App.Services
                 var response = await client.GetAsync(requestUri);
                 if (response.IsSuccessStatusCode)
                 {
-                    var convert = JsonConvert.DeserializeObject<TApiModel>(await response.Content.ReadAsStringAsync());
-                    return convert;
+                    return JsonConvert.DeserializeObject<TApiModel>(await response.Content.ReadAsStringAsync());
                 }
             }
             catch
@@ -123,8 +119,7 @@ namespace VELRILIO.ObleBex.App.Services
 
         public async Task<AuthToken> Login(LoginDataModel model)
         {
-            var baseApiV3 = Settings.UrlBase;
-            var requestUri = $"{baseApiV3}Token";
+            var requestUri = $"{Settings.UrlBase}Token";
 
             try
             {
@@ -149,7 +144,7 @@ namespace VELRILIO.ObleBex.App.Services
                     return convert;
                 }
             }
-            catch (Exception ex)
+            catch
             {
             }
 
@@ -182,8 +177,7 @@ namespace VELRILIO.ObleBex.App.Services
                 var response = await client.GetAsync(requestUri);
                 if (response.IsSuccessStatusCode)
                 {
-                    var convert = JsonConvert.DeserializeObject<string>(await response.Content.ReadAsStringAsync());
-                    return convert;
+                    return JsonConvert.DeserializeObject<string>(await response.Content.ReadAsStringAsync());
                 }
                 else
                 {
