@@ -32,7 +32,7 @@ public partial class AdfsPage : ContentPage
         var encoded = new Uri(url);
         var code = HttpUtility.ParseQueryString(encoded.Query).Get("code");        
 
-        await Login("velrilio-adfs", code);
+        await Login(Constants.UsernameAdfs, code);
 
         ShowProgress(false);
     }

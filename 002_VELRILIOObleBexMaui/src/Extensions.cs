@@ -6,7 +6,7 @@ namespace VELRILIO.ObleBex.App
     {
         public static string ToShortDateStringMY(this DateTime value)
         {
-            return value.ToString("dd/MM/yyyy");
+            return value.ToString(Constants.DateFormat);
         }
     }
 }

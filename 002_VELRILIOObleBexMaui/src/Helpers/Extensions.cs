@@ -5,7 +5,7 @@ namespace VELRILIO.ObleBex.App.Helpers
     {
         public static string ToShortDateStringMY(this DateTime value)
         {
-            return value.ToString("dd/MM/yyyy");
+            return value.ToString(Constants.DateFormat);
         }
     }
 }

@@ -70,7 +70,7 @@ namespace VELRILIO.ObleBex.App.Services
         string GetLocalDate(DateTime sentAt)
         {
             return TimeZoneInfo.ConvertTimeFromUtc(sentAt, TimeZoneInfo.Local)
-                .ToString("dd/MM/yyyy hh:mm tt");
+                .ToString(Constants.DateFormatNotification);
         }
     }
 }

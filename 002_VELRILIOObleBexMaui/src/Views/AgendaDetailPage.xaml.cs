@@ -43,7 +43,7 @@ public partial class AgendaDetailPage : ContentPage
             if (agenda != null && !string.IsNullOrEmpty(agenda.NamaPenceramah) && agenda.NamaPenceramah != "Tiada Penceramah")
             {
                 NamaProgram.Text = agenda.NamaProgram;
-                Tarikh.Text = agenda.Tarikh.ToString("dd/MM/yyyy");
+                Tarikh.Text = agenda.Tarikh.ToString(Constants.DateFormat);
                 Lokasi.Text = agenda.Lokasi;
                 Alamat.Text = agenda.Alamat;
                 MasaMulaAkhir.Text = agenda.MasaMulaAkhir;
@@ -55,7 +55,7 @@ public partial class AgendaDetailPage : ContentPage
             else if (agenda != null && (string.IsNullOrEmpty(agenda.NamaPenceramah) || agenda.NamaPenceramah == "Tiada Penceramah"))
             {
                 NamaProgram.Text = agenda.NamaProgram;
-                Tarikh.Text = agenda.Tarikh.ToString("dd/MM/yyyy");
+                Tarikh.Text = agenda.Tarikh.ToString(Constants.DateFormat);
                 Lokasi.Text = agenda.Lokasi;
                 Alamat.Text = agenda.Alamat;
                 MasaMulaAkhir.Text = agenda.MasaMulaAkhir;

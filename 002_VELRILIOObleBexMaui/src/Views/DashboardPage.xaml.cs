@@ -30,7 +30,7 @@ public partial class DashboardPage : ContentPage
             if (currentEvent != null)
             {
                 lblSemasa.Text = currentEvent.NamaEvent;
-                lblTarikhSemasa.Text = $"{currentEvent.TarikhMula.ToString("dd/MM/yyyy")} - {currentEvent.TarikhAkhir.ToString("dd/MM/yyyy")}";
+                lblTarikhSemasa.Text = $"{currentEvent.TarikhMula.ToString(Constants.DateFormat)} - {currentEvent.TarikhAkhir.ToString(Constants.DateFormat)}";
                 lblIdSemasa.Text = currentEvent.Id.ToString();
             }
             else
@@ -43,7 +43,7 @@ public partial class DashboardPage : ContentPage
             if (futureEvent != null)
             {
                 lblAkanDatang.Text = futureEvent.NamaEvent;
-                lblTarikhAkanDatang.Text = $"{futureEvent.TarikhMula.ToString("dd/MM/yyyy")} - {futureEvent.TarikhAkhir.ToString("dd/MM/yyyy")}";
+                lblTarikhAkanDatang.Text = $"{futureEvent.TarikhMula.ToString(Constants.DateFormat)} - {futureEvent.TarikhAkhir.ToString(Constants.DateFormat)}";
                 lblIdAkanDatang.Text = futureEvent.Id.ToString();
             }
             else

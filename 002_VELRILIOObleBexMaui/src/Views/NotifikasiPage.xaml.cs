@@ -52,9 +52,9 @@ public partial class NotifikasiPage : ContentPage
         var svc = new NotificationService();
         var platform = string.Empty;
         if (DeviceInfo.Current.Platform == DevicePlatform.Android)
-            platform = "Android";
+            platform = Constants.PlatformAndroid;
         else if (DeviceInfo.Current.Platform == DevicePlatform.iOS)
-            platform = "iOS";
+            platform = Constants.PlatformiOS;
 
         List<MaklumanModel> list = null;
         if (MaklumanAm)

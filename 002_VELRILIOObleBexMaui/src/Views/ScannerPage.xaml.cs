@@ -112,7 +112,7 @@ public partial class ScannerPage : ContentPage
             {
                 lblMesej.Text = message;
 
-                lblMesej.TextColor = error == true ? Color.FromRgb(255, 0, 0) : Color.FromRgb(0, 0, 255);
+                lblMesej.TextColor = error == true ? Colors.Red : Colors.Blue;
             }
             catch
             {
