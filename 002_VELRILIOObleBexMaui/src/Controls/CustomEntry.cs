@@ -1,6 +1,6 @@
 using Microsoft.Maui.Controls;
 
-namespace VELRILIO.ObleBex.App.Models
+namespace VELRILIO.ObleBex.App.Controls
 {
     public class CustomEntry : Entry
     {

@@ -2,7 +2,7 @@ using Microsoft.Maui;
 using Microsoft.Maui.Graphics;
 using Microsoft.Maui.Controls;
 
-namespace VELRILIO.ObleBex.App.Models
+namespace VELRILIO.ObleBex.App.Controls
 {
     public class GradientColorStack : StackLayout
     {

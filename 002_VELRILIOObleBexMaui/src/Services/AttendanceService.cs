@@ -34,11 +34,11 @@ namespace VELRILIO.ObleBex.App.Services
 
         public string GetEventIdFromUrl(string url)
         {
-            var q1 = url.IndexOf("eid=");
-            var q2 = url.IndexOf("&k=");
-            if (q1 < 0 || q2 < q1 + 4)
+            var eidIndex = url.IndexOf("eid=");
+            var keyIndex = url.IndexOf("&k=");
+            if (eidIndex < 0 || keyIndex < eidIndex + 4)
                 return string.Empty;
-            var expression = url.Substring(q1 + 4, q2 - (q1 + 4));
+            var expression = url.Substring(eidIndex + 4, keyIndex - (eidIndex + 4));
 
             return HttpUtility.UrlDecode(expression);
         }

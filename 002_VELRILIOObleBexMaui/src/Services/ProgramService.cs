@@ -27,20 +27,20 @@ namespace VELRILIO.ObleBex.App.Services
                 foreach (var item in result)
                 {
                     var group = new ProgramGroup();
-                    group.Tarikh = item.Tarikh.ToString("dd/MM/yyyy");
+                    group.Tarikh = item.Tarikh.ToString(Constants.DateFormat);
                     group.Title = item.NamaProgram;
 
                     foreach (var agenda in item.Agenda)
                     {
-                        var item2 = new ProgramViewModel();
-                        item2.MasaMula = agenda.MasaMula;
-                        item2.MasaAkhir = agenda.MasaAkhir;
-                        item2.Lokasi = agenda.Lokasi;
-                        item2.NamaProgram = agenda.NamaProgram;
-                        item2.ID = agenda.Id;
-                        item2.ProgramId = item.Id;
+                        var agendaItem = new ProgramViewModel();
+                        agendaItem.MasaMula = agenda.MasaMula;
+                        agendaItem.MasaAkhir = agenda.MasaAkhir;
+                        agendaItem.Lokasi = agenda.Lokasi;
+                        agendaItem.NamaProgram = agenda.NamaProgram;
+                        agendaItem.ID = agenda.Id;
+                        agendaItem.ProgramId = item.Id;
 
-                        group.Add(item2);
+                        group.Add(agendaItem);
                     }
 
                     programs.Add(group);
