@@ -36,7 +36,6 @@ public partial class EventListPage : ContentPage
     {
         ListEvent.IsRefreshing = true;
         await ViewModel.LoadEvents(true);
-        BindingContext = ViewModel = new EventViewModel();
         ListEvent.IsRefreshing = false;
     }
 
@@ -58,7 +57,6 @@ public partial class EventListPage : ContentPage
     {
         ShowProgress(true);
         await ViewModel.LoadEvents(true);
-        BindingContext = ViewModel = new EventViewModel();
         ShowProgress(false);
     }
 }
